@@ -12,6 +12,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
@@ -1042,7 +1043,7 @@ namespace GALSANIX {
         /// </summary>
         private void OnRenameTemplateCommand(object param) {
             if(IbisTemplatesDataGrid.SelectedIndex == -1) return;
-            if(IbisTemplatesDataGrid.Items.IsEditingItem) {
+            if(((IEditableCollectionView)IbisTemplatesDataGrid.Items).IsEditingItem) {
                 IbisTemplatesDataGrid.CancelEdit();
             } else {
                 IbisTemplatesDataGrid.CurrentCell = new DataGridCellInfo(IbisTemplatesDataGrid.Items[IbisTemplatesDataGrid.SelectedIndex], IbisTemplatesDataGrid.Columns[0]);
@@ -1083,7 +1084,7 @@ namespace GALSANIX {
 
         private void OnRenameFlowCommand(object param) {
             if(IbisFlowsDataGrid.SelectedIndex == -1) return;
-            if(IbisFlowsDataGrid.Items.IsEditingItem) {
+            if(((IEditableCollectionView)IbisFlowsDataGrid.Items).IsEditingItem) {
                 IbisFlowsDataGrid.CancelEdit();
             } else {
                 IbisFlowsDataGrid.CurrentCell = new DataGridCellInfo(IbisFlowsDataGrid.Items[IbisFlowsDataGrid.SelectedIndex], IbisFlowsDataGrid.Columns[0]);
@@ -1158,7 +1159,7 @@ namespace GALSANIX {
 
         private void OnRenameFlowsStepCommand(object param) {
             if(FlowActiveDataGrid.SelectedIndex == -1) return;
-            if(FlowActiveDataGrid.Items.IsEditingItem) {
+            if(((IEditableCollectionView)FlowActiveDataGrid.Items).IsEditingItem) {
                 FlowActiveDataGrid.CancelEdit();
             } else {
                 FlowActiveDataGrid.CurrentCell = new DataGridCellInfo(FlowActiveDataGrid.Items[FlowActiveDataGrid.SelectedIndex], FlowActiveDataGrid.Columns[0]);

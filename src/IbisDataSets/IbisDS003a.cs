@@ -53,7 +53,7 @@ namespace GALSANIX.Classes.IbisDataSets
 
         protected override void AddParameters()
         {
-            Parameter.Add(new IbisNumericField("16", 0, 0, '0', IbisFieldAlignment.RIGHT));
+            Parameter.Add(new IbisNumericField("16", 0, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
             Parameter.Add(new IbisStringField("", 0, 0, ' '));
         }
 

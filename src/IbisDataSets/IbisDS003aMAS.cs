@@ -68,22 +68,22 @@ namespace GALSANIX.Classes.IbisDataSets
                                      16,
                                      16,
                                      ' ',
-                                     IbisFieldAlignment.Left));
+                                     IbisFieldAlignment.ALIGN_LEFT));
       Fields.Add(new IbisStringField(string.Empty,
                                      16,
                                      16,
                                      ' ',
-                                     IbisFieldAlignment.Left));
+                                     IbisFieldAlignment.ALIGN_LEFT));
       Fields.Add(new IbisStringField(string.Empty,
                                      16,
                                      16,
                                      ' ',
-                                     IbisFieldAlignment.Left));
+                                     IbisFieldAlignment.ALIGN_LEFT));
       Fields.Add(new IbisStringField(string.Empty,
                                      16,
                                      16,
                                      ' ',
-                                     IbisFieldAlignment.Left));
+                                     IbisFieldAlignment.ALIGN_LEFT));
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ namespace GALSANIX.Classes.IbisDataSets
                                         0,
                                         0,
                                         ' ',
-                                        IbisFieldAlignment.Left));
+                                        IbisFieldAlignment.ALIGN_LEFT));
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ namespace GALSANIX.Classes.IbisDataSets
 
         protected override void AddFields()
         {
-            Fields.Add(new IbisNumericField("", 4, 0, '0', IbisFieldAlignment.RIGHT));
+            Fields.Add(new IbisNumericField("", 4, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
         }
 
         public IbisDS003g()

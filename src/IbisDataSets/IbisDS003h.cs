@@ -47,7 +47,7 @@ namespace GALSANIX.Classes.IbisDataSets
         {
             // The first parameter defaults to "A".
             Parameter.Add(new IbisStringField("A", 0, 0, '\0'));
-            Parameter.Add(new IbisNumericField("", 0, 0, '0', IbisFieldAlignment.RIGHT));
+            Parameter.Add(new IbisNumericField("", 0, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
         }
 
         public IbisDS003h()

@@ -30,7 +30,7 @@ namespace GALSANIX.Classes.IbisDataSets
 
         protected override void AddFields()
         {
-            Fields.Add(new IbisNumericField("", 1, 0, '0', IbisFieldAlignment.RIGHT));
+            Fields.Add(new IbisNumericField("", 1, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
         }
 
         public IbisDS007()

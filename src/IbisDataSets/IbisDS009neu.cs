@@ -42,7 +42,7 @@ namespace GALSANIX.Classes.IbisDataSets
         protected override void AddParameters()
         {
             // The width parameter defaults to "16".
-            Parameter.Add(new IbisNumericField("16", 0, 0, '0', IbisFieldAlignment.RIGHT));
+            Parameter.Add(new IbisNumericField("16", 0, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
         }
 
         public IbisDS009neu()

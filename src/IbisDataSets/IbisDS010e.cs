@@ -39,7 +39,7 @@ namespace GALSANIX.Classes.IbisDataSets
         {
             // The sign is limited to '+' or '-'.
             Fields.Add(new IbisStringLtdField("", new char[] {'+', '-'}, 1, 0, '\0'));
-            Fields.Add(new IbisNumericField("", 3, 0, '0', IbisFieldAlignment.RIGHT));
+            Fields.Add(new IbisNumericField("", 3, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
         }
 
         public IbisDS010e()

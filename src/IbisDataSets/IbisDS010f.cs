@@ -56,12 +56,12 @@ namespace GALSANIX.Classes.IbisDataSets
                                   2,
                                   0,
                                   '0',
-                                  IbisFieldAlignment.Right));
+                                  IbisFieldAlignment.ALIGN_RIGHT));
       Fields.Add(new IbisStringField(string.Empty,
                                      0,
                                      0,
                                      '\0',
-                                     IbisFieldAlignment.Left));
+                                     IbisFieldAlignment.ALIGN_LEFT));
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// A single hex address field, the same layout as IbisDS020.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.Left));    // destination address of device/area
+            Fields.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.ALIGN_LEFT));    // destination address of device/area
         }
 
         #region Constructors

@@ -44,7 +44,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// Numeric state filled with '0'. This type overrides no AddLabels.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisNumericField("", 3, 0, '0', IbisFieldAlignment.Left)); // state 3
+            Fields.Add(new IbisNumericField("", 3, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // state 3
         }
 
         #region Constructors

@@ -47,8 +47,8 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// keep this order.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisHexField("", 4, 0, '0', IbisFieldAlignment.Left)); // 4 Location ID
-            Fields.Add(new IbisHexField("", 4, 0, '0', IbisFieldAlignment.Left)); // 4 Distance
+            Fields.Add(new IbisHexField("", 4, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // 4 Location ID
+            Fields.Add(new IbisHexField("", 4, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // 4 Distance
         }
 
         #region Constructors

@@ -43,7 +43,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// [a-b[ is a half-open range: a is included, b is not.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisNumericField("", 8, 0, '0', IbisFieldAlignment.Left)); // 8 Area [a-b[
+            Fields.Add(new IbisNumericField("", 8, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // 8 Area [a-b[
         }
 
         #region Constructors

@@ -42,7 +42,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// The only field. This type overrides no AddLabels, so it adds no input hint of its own.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisHexField("", 2, 0, '0', IbisFieldAlignment.Left)); // 2 operating mode
+            Fields.Add(new IbisHexField("", 2, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // 2 operating mode
         }
 
         #region Constructors

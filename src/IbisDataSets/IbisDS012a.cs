@@ -61,7 +61,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// the same order.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisStringLtdField("", new char[] { 'A', 'E' }, 1, 0, '\0', IbisFieldAlignment.None)); // state 1 A(start) or E(end)
+            Fields.Add(new IbisStringLtdField("", new char[] { 'A', 'E' }, 1, 0, '\0', IbisFieldAlignment.ALIGN_LEFT)); // state 1 A(start) or E(end)
         }
 
         #region Constructors

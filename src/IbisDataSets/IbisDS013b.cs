@@ -45,7 +45,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// The only field, numeric and filled with '0'. This type overrides no AddLabels.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisNumericField("", 2, 0, '0', IbisFieldAlignment.Left)); // 2 Line code
+            Fields.Add(new IbisNumericField("", 2, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // 2 Line code
         }
 
         #region Constructors

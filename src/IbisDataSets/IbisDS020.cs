@@ -63,7 +63,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// IbisDS0201 only in prefix and content text.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.Left));    // destination address of device/area
+            Fields.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.ALIGN_LEFT));    // destination address of device/area
         }
 
         #region Constructors

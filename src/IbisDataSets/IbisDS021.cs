@@ -31,7 +31,7 @@ namespace GALSANIX.Classes.IbisDataSets
             // reads it.
             base.AddParameters();
 
-            Parameter.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.RIGHT));
+            Parameter.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.ALIGN_RIGHT));
         }
 
         public IbisDS021()

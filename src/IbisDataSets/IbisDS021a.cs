@@ -61,16 +61,16 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// to 2, so this order must stay.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisNumericField("", 2, 2, '0', IbisFieldAlignment.Left)); // number of stop
-            Fields.Add(new IbisStringField("", 30, 0, '\0', IbisFieldAlignment.None)); // name of stop
-            Fields.Add(new IbisStringField("", 0, 0, '\0', IbisFieldAlignment.None)); // interchanges
+            Fields.Add(new IbisNumericField("", 2, 2, '0', IbisFieldAlignment.ALIGN_LEFT)); // number of stop
+            Fields.Add(new IbisStringField("", 30, 0, '\0', IbisFieldAlignment.ALIGN_LEFT)); // name of stop
+            Fields.Add(new IbisStringField("", 0, 0, '\0', IbisFieldAlignment.ALIGN_LEFT)); // interchanges
         }
 
         /// <summary>
         /// Parameter[0] is appended directly after the prefix "aL" in AddPrefix.
         /// </summary>
         protected override void AddParameters() {
-            Parameter.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.Left));    // usage of device/area
+            Parameter.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.ALIGN_LEFT));    // usage of device/area
         }
 
         #region Constructors

@@ -50,7 +50,7 @@ namespace GALSANIX.Classes.IbisDataSets
                                                  4,
                                                  0,
                                                  '0',
-                                                 IbisFields.IbisFieldAlignment.Right));
+                                                 IbisFields.IbisFieldAlignment.ALIGN_RIGHT));
     }
 
     #endregion

@@ -51,12 +51,12 @@ namespace GALSANIX.Classes.IbisDataSets
                                       4,
                                       0,
                                       '0',
-                                      IbisFieldAlignment.Right));
+                                      IbisFieldAlignment.ALIGN_RIGHT));
       Fields.Add(new IbisNumericField(string.Empty,
                                       4,
                                       0,
                                       '0',
-                                      IbisFieldAlignment.Right));
+                                      IbisFieldAlignment.ALIGN_RIGHT));
     }
 
     /// <summary>

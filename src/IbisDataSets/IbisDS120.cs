@@ -49,7 +49,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// One status-code digit, matching the single \d in ResponsePattern.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisNumericField("", 1, 0, '0', IbisFieldAlignment.Left)); // status code
+            Fields.Add(new IbisNumericField("", 1, 0, '0', IbisFieldAlignment.ALIGN_LEFT)); // status code
             
         }
 

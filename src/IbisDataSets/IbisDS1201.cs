@@ -50,7 +50,7 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// Only field. Keep its width in step with the {6} in ResponsePattern.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisStringField("", 6, 0, '\0', IbisFieldAlignment.None)); // 6 device version
+            Fields.Add(new IbisStringField("", 6, 0, '\0', IbisFieldAlignment.ALIGN_LEFT)); // 6 device version
         }
 
         #region Constructors

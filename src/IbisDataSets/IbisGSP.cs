@@ -58,15 +58,15 @@ namespace GALSANIX.Classes.IbisDataSets {
         /// Fields[0].BlockLength.
         /// </summary>
         protected override void AddFields() {
-            Fields.Add(new IbisStringField("", 0, 16, ' ', IbisFieldAlignment.None));
-            Fields.Add(new IbisStringField("", 0, 16, ' ', IbisFieldAlignment.None));
+            Fields.Add(new IbisStringField("", 0, 16, ' ', IbisFieldAlignment.ALIGN_LEFT));
+            Fields.Add(new IbisStringField("", 0, 16, ' ', IbisFieldAlignment.ALIGN_LEFT));
         }
 
         /// <summary>
         /// Parameter[0] is appended right after the prefix "aA" in AddPrefix.
         /// </summary>
         protected override void AddParameters() {
-            Parameter.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.Left));    // usage of device/area
+            Parameter.Add(new IbisHexField("", 1, 0, '0', IbisFieldAlignment.ALIGN_LEFT));    // usage of device/area
         }
 
         #region Constructors

@@ -59,7 +59,7 @@ namespace GALSANIX.Classes.Placeholder
 
             // An unset target, a target already in the past, or unit u stores error text in
             // Output. ToString then always returns empty.
-            if (DateTime == System.DateTime.MinValue || DateTime < System.DateTime.Now || Format == TimeSpanFormat.u)
+            if (DateTime == System.DateTime.MinValue || DateTime < System.DateTime.Now || Format == TimeSpanFormat.Unset)
             {
                 Output = Resources.PLACEHOLDER_COUNTDOWN_ERROR_INVALID_FORMAT;
                 Logger.Logger.Error(Output);
