@@ -23,6 +23,7 @@ namespace GALSANIX.Classes.IbisFlowTriggers
     public abstract class IbisFlowTriggerAbstract : BindableBase, ICloneable
     {
         protected double _progress;
+        private bool _isForceCancelled;
 
         public IbisTemplate Template { get; set; } = new IbisTemplate();
         public string Name { get; set; }
@@ -103,6 +104,7 @@ namespace GALSANIX.Classes.IbisFlowTriggers
         protected virtual void PrepareCancellation()
         {
             Cancellation = new CancellationTokenSource();
+            _isForceCancelled = false;
             Cancellation.Token.ThrowIfCancellationRequested();
         }
 
@@ -120,6 +122,11 @@ namespace GALSANIX.Classes.IbisFlowTriggers
                 // Waits while the WPF dispatcher keeps processing messages. Dispatcher.Invoke
                 // calls made during the step can still run.
                 Task.WaitWithPumping();
+                // A forced cancel ends the step as cancelled, so its template is not sent.
+                if (_isForceCancelled)
+                {
+                    Cancellation.Token.ThrowIfCancellationRequested();
+                }
                 // The continuation is attached to a task that has already finished. It runs only
                 // if that task ran to completion.
                 Task.ContinueWith(result => IbisSender.Data = Template, TaskContinuationOptions.OnlyOnRanToCompletion);
@@ -182,12 +189,8 @@ namespace GALSANIX.Classes.IbisFlowTriggers
             {
                 Logger.Logger.Debug($"Cancel step {Name}, state: {Task.Status}", exception.Message);
 
-                // If the task has not completed, a forced cancel reaches the caller as an
-                // OperationCanceledException.
-                if (Task != null && Task.Status != TaskStatus.RanToCompletion)
-                {
-                    Cancellation.Token.ThrowIfCancellationRequested();
-                }
+                // The caller goes on: PrepareTask ends the step as cancelled once its wait is over.
+                _isForceCancelled = true;
             }
             catch (Exception exception)
             {

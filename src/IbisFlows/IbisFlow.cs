@@ -193,8 +193,9 @@ namespace GALSANIX.Classes.IbisFlows
             {
                 this.IbisFlowTriggers.ElementAt(this.Step).Perform();
                 // A forced cancel keeps Step on the interrupted trigger, so navigation code can
-                // place it explicitly.
-                if(!this.IsCancelled)
+                // place it explicitly. A flow stopped meanwhile (CancelFlow) keeps the step it
+                // was given.
+                if(!this.IsCancelled && this.IsRunning)
                 {
                     this.Step++;
                 }
