@@ -30,7 +30,8 @@ namespace GALSANIX.Classes.IbisFields
         public override string ToString()
         {
             string output = base.ToString();
-            return new NumberToIbisHexConverter().Convert(output, null, null, new CultureInfo("de-DE")).ToString();
+            // Text that isn't a number (CheckIsValid flags it) stays as typed.
+            return new NumberToIbisHexConverter().Convert(output, null, null, new CultureInfo("de-DE"))?.ToString() ?? output;
         }
 
         protected override void CheckIsValid()

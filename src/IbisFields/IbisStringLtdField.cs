@@ -34,8 +34,10 @@ namespace GALSANIX.Classes.IbisFields
         {
             base.CheckIsValid();
             // Allowed is placed inside a regex character class without escaping, so '-', ']', '\'
-            // and a leading '^' act as class syntax. Output is trimmed before the check.
-            this.Error = (this.Output.Length > 0 && !(new Regex("^[" + new string(this.Allowed) + "]+$")).IsMatch(this.Output.Trim())) ? string.Format(Properties.Resources.IBIS_DATASET_ERROR_STRING_LTD_INVALID_CHARACTERS, new string(this.Allowed)) : this.Error;
+            // and a leading '^' act as class syntax. Output is trimmed before the check. XmlSerializer
+            // sets Output before Allowed, and an empty class is no valid regex, so an empty Allowed
+            // checks nothing.
+            this.Error = (this.Output.Length > 0 && this.Allowed.Length > 0 && !(new Regex("^[" + new string(this.Allowed) + "]+$")).IsMatch(this.Output.Trim())) ? string.Format(Properties.Resources.IBIS_DATASET_ERROR_STRING_LTD_INVALID_CHARACTERS, new string(this.Allowed)) : this.Error;
         }
     }
 }

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using GALSANIX.Classes.IbisFlows;
+using GALSANIX.Classes.IbisFlowTriggers;
+using GALSANIX.Classes.IbisSender;
+using GALSANIX.Classes.IbisTemplates;
+using Xunit;
+
+namespace IBIS.Tests
+{
+    /// <summary>
+    /// Flows run on a thread with a WPF dispatcher, as on Main's UI thread, and hand the templates
+    /// of completed steps to the sender that Main sets on IbisFlowTriggerAbstract.
+    /// </summary>
+    public sealed class FlowTests : IDisposable
+    {
+        private readonly UiThread _ui = new UiThread();
+        private readonly ConcurrentQueue<string> _sent = new ConcurrentQueue<string>();
+        private readonly IbisSender _sender;
+        private IbisFlow _flow;
+
+        public FlowTests()
+        {
+            this._sender = new IbisSender(0, () => this._sent.Enqueue(this._sender.Data?.Name));
+            IbisFlowTriggerAbstract.IbisSender = this._sender;
+        }
+
+        public void Dispose()
+        {
+            this._ui.Run(() => this._flow?.CancelFlow());
+            this._ui.Dispose();
+        }
+
+        private static IbisFlowTriggerAbstract Timed(string name)
+        {
+            return new IbisFlowTimeSpanTrigger(new IbisTemplate(name), 1);
+        }
+
+        private static IbisFlowTriggerAbstract Manual(string name)
+        {
+            return new IbisFlowManualTrigger(new IbisTemplate(name));
+        }
+
+        private void Start(bool autoActive, bool repeating, params IbisFlowTriggerAbstract[] steps)
+        {
+            this._ui.Run(() =>
+            {
+                this._flow = new IbisFlow("Ablauf", steps[0]) { IsAutoActive = autoActive, IsRepeating = repeating };
+                foreach (IbisFlowTriggerAbstract step in steps.Skip(1)) this._flow.IbisFlowTriggers.Add(step);
+                this._flow.IsActive = true;
+            });
+        }
+
+        private void WaitFor(Func<IbisFlow, bool> condition)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!this._ui.Get(() => condition(this._flow)))
+            {
+                if (watch.Elapsed > TimeSpan.FromSeconds(10)) throw new TimeoutException();
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// Waits until the step at index has started and is waiting for its end.
+        /// </summary>
+        private void WaitForRunningStep(int index)
+        {
+            this.WaitFor(flow => flow.Step == index && flow.IbisFlowTriggers[index].Cancellation?.IsCancellationRequested == false);
+        }
+
+        private string Sent => string.Join(",", this._sent);
+
+        [Fact]
+        public void ActivatedFlowPerformsItsStepsInOrder()
+        {
+            this.Start(true, false, Timed("A"), Timed("B"));
+
+            Assert.True(this._ui.Get(() => this._flow.IsRunning));
+            this.WaitFor(flow => !flow.IsRunning);
+
+            Assert.Equal("A,B", this.Sent);
+            Assert.Equal(1, this._ui.Get(() => this._flow.Step));
+        }
+
+        [Fact]
+        public void ManualStepWaitsUntilMoveForward()
+        {
+            this.Start(false, false, Manual("A"), Timed("B"));
+            Assert.False(this._ui.Get(() => this._flow.IsRunning));
+
+            this._ui.Run(() => this._flow.IsRunning = true);
+            this.WaitForRunningStep(0);
+            Thread.Sleep(1000);
+            Assert.Equal("", this.Sent);
+
+            this._ui.Run(() => this._flow.MoveForward());
+            this.WaitFor(flow => !flow.IsRunning);
+            Assert.Equal("A,B", this.Sent);
+        }
+
+        [Fact]
+        public void RepeatingFlowWrapsAndPauseStopsIt()
+        {
+            this.Start(true, true, Timed("A"), Timed("B"));
+            this.WaitFor(flow => this._sent.Count == 3);
+            Thread.Sleep(300);
+
+            this._ui.Run(() => this._flow.StopFlow(true));
+
+            this.WaitFor(flow => !flow.IsRunning);
+            Thread.Sleep(1500);
+            Assert.Equal("A,B,A", this.Sent);
+            Assert.Equal(1, this._ui.Get(() => this._flow.Step));
+            Assert.True(this._ui.Get(() => this._flow.IsActive));
+        }
+
+        [Fact]
+        public void MovesPlaceARunningFlowWithoutSendingTheLeftStep()
+        {
+            this.Start(true, false, Manual("A"), Manual("B"), Manual("C"));
+            this.WaitForRunningStep(0);
+
+            this._ui.Run(() => this._flow.MoveToIndex(2));
+            this.WaitForRunningStep(2);
+            this._ui.Run(() => this._flow.MoveBackward());
+            this.WaitForRunningStep(1);
+            Assert.Equal("", this.Sent);
+
+            this._ui.Run(() => this._flow.MoveForward());
+            this.WaitForRunningStep(2);
+            Assert.Equal("B", this.Sent);
+        }
+
+        [Fact]
+        public void CancelFlowStopsARunningStepAndRewinds()
+        {
+            this.Start(true, false, Manual("A"), Manual("B"));
+            this.WaitForRunningStep(0);
+            this._ui.Run(() => this._flow.MoveForward());
+            this.WaitForRunningStep(1);
+
+            this._ui.Run(() => this._flow.CancelFlow());
+            Thread.Sleep(700);
+
+            Assert.Equal("A", this.Sent);
+            Assert.Equal(0, this._ui.Get(() => this._flow.Step));
+            Assert.False(this._ui.Get(() => this._flow.IsRunning || this._flow.IsActive));
+        }
+
+        [Fact]
+        public void MovesOfAStoppedFlowChangeTheStepOnly()
+        {
+            this.Start(false, false, Manual("A"), Manual("B"), Manual("C"));
+
+            this._ui.Run(() => this._flow.MoveToIndex(2));
+            this._ui.Run(() => this._flow.MoveBackward());
+
+            Assert.Equal(1, this._ui.Get(() => this._flow.Step));
+            Assert.False(this._ui.Get(() => this._flow.IsRunning));
+        }
+    }
+}
