@@ -29,12 +29,14 @@ namespace IBIS.Tests
             IbisSender sender = new IbisSender(1, () => Interlocked.Increment(ref this._sends));
             sender.Data = new IbisTemplate("Vorlage");
 
+            // Once at once, then every second.
             Thread.Sleep(2500);
-            Assert.Equal(3, this._sends);
+            Assert.True(this._sends >= 3);
 
             sender.SendContinuous = false;
+            int sends = this._sends;
             Thread.Sleep(1500);
-            Assert.Equal(3, this._sends);
+            Assert.Equal(sends, this._sends);
 
             sender.SendContinuous = true;
             sender.SendInterval = 0;

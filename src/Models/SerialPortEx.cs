@@ -44,8 +44,8 @@ namespace GALSANIX.Models
         }
 
         /// <summary>
-        /// Set to null when the port has disappeared. A port that was open then is marked
-        /// InternalDisabled, so it is opened again once it is back.
+        /// Set to null when the port has disappeared: the old port object is released. A port that
+        /// was open then is marked InternalDisabled, so it is opened again once it is back.
         /// </summary>
         [XmlIgnore]
         public SerialPort Port
@@ -54,6 +54,7 @@ namespace GALSANIX.Models
             set
             {
                 if (value == null && this.State == SerialPortStates.Open) this.InternalDisabled = true;
+                if (value == null) this.Release();
                 this._port = value;
                 this.OnPropertyChanged();
             }
@@ -173,6 +174,18 @@ namespace GALSANIX.Models
             catch (Exception e)
             {
                 SerialPortEx.Log(() => Logger.Error(Resources.ERROR_PORT_CLOSE + this.Name, e.Message));
+            }
+        }
+
+        private void Release()
+        {
+            try
+            {
+                this._port?.Dispose();
+            }
+            catch (Exception e)
+            {
+                SerialPortEx.Log(() => Logger.Debug(Resources.ERROR_PORT_CLOSE + this.Name, e.Message));
             }
         }
 
