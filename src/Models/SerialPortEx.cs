@@ -53,8 +53,11 @@ namespace GALSANIX.Models
             get { return this._port; }
             set
             {
-                if (value == null && this.State == SerialPortStates.Open) this.InternalDisabled = true;
-                if (value == null) this.Release();
+                if (value == null)
+                {
+                    this.InternalDisabled |= this.State == SerialPortStates.Open;
+                    this.Release();
+                }
                 this._port = value;
                 this.OnPropertyChanged();
             }

@@ -57,8 +57,8 @@ namespace GALSANIX.Classes.Placeholder
                 // Ignore parsing exception
             }
 
-            // An unset target, a target already in the past, or unit u stores error text in
-            // Output. ToString then always returns empty.
+            // An unset target, a target already in the past, or no unit (Unset) stores error text
+            // in Output. ToString then always returns empty.
             if (DateTime == System.DateTime.MinValue || DateTime < System.DateTime.Now || Format == TimeSpanFormat.Unset)
             {
                 Output = Resources.PLACEHOLDER_COUNTDOWN_ERROR_INVALID_FORMAT;
