@@ -45,6 +45,24 @@ namespace IBIS.Tests
             Assert.Equal(expected, ds.ToString());
         }
 
+        // "Bearbeiten" puts a template's clone's fields into the form entry, as Main does: a line
+        // typed there afterwards is still counted and sent.
+        [Fact]
+        public void FormEditedFromATemplateSendsWhatIsTypedAfterwards()
+        {
+            var stored = new IbisDS003a(true);
+            stored.Fields[0].Value = "Messe Ost";
+            var clone = (IbisDataSetAbstract)stored.Clone();
+            var form = new IbisDS003a(true);
+            form.FieldsCount = clone.FieldsCount;
+            form.Fields = clone.Fields;
+            form.Parameter = clone.Parameter;
+
+            form.Fields[1].Value = "Gleis 3";
+
+            Assert.Equal("zA2Messe Ost       Gleis 3         ", ((IbisDataSetAbstract)form.Clone()).ToString());
+        }
+
         // Six lines always present, then "\n." and the 18 parameters; 33 characters fill 3 blocks.
         [Fact]
         public void DS003aLWKeepsAllLinesAndAppendsParameters()

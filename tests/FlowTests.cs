@@ -135,6 +135,26 @@ namespace IBIS.Tests
             Assert.Equal("B", this.Sent);
         }
 
+        // Main's sender sends a template only when it differs from the one it holds, so A run
+        // again after B (manual, not sent) shows only in the step.
+        [Fact]
+        public void MovesToTheFirstOrTheNextStepGoOnInOneLoop()
+        {
+            this.Start(true, false, Timed("A"), Manual("B"), Timed("C"));
+            this.WaitForRunningStep(1);
+
+            this._ui.Run(() => this._flow.MoveBackward());
+            this.WaitForRunningStep(0);
+            this.WaitForRunningStep(1);
+            Assert.Equal("A", this.Sent);
+
+            this._ui.Run(() => this._flow.MoveToIndex(2));
+            this.WaitFor(flow => !flow.IsRunning);
+            Thread.Sleep(1500);
+            Assert.Equal("A,C", this.Sent);
+            Assert.Equal(2, this._ui.Get(() => this._flow.Step));
+        }
+
         [Fact]
         public void CancelFlowStopsARunningStepAndRewinds()
         {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using GALSANIX.Classes.IbisDataSets;
+using GALSANIX.Classes.Logger;
 using GALSANIX.Properties;
 using Xunit;
 
@@ -68,9 +69,12 @@ namespace IBIS.Tests
         }
 
         [Fact]
-        public void Date_WithUnknownCultureIsEmpty()
+        public void Date_WithUnknownCultureIsEmptyAndLogged()
         {
+            Logger.SetLevel(LogLevel.Error);
+
             Assert.Equal("", Send(DataSet("<Date=dddd;!!>")));
+            Assert.Contains("Date", Logger.Data[0].Message);
         }
 
         [Theory]

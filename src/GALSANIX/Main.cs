@@ -470,7 +470,7 @@ namespace GALSANIX {
             EditFlowsStepCommand = new RelayCommand(param => OnFlowActiveDataGridDoubleClick(FlowActiveDataGrid, null));
             RenameFlowsStepCommand = new RelayCommand(OnRenameFlowsStepCommand);
             CopyFlowsStepCommand = new RelayCommand(OnCopyFlowsStepCommand);
-            PasteFlowsStepCommand = new RelayCommand(OnPasteFlowsStepCommand);
+            PasteFlowsStepCommand = new RelayCommand(OnPasteFlowsStepCommand, CanHandleActiveFlowCommand);
             DeleteFlowsStepCommand = new RelayCommand(OnDeleteFlowsStepCommand);
 
             ChangeFullscreenCommand = new RelayCommand(param => OnChangeFullscreenCommand());
@@ -1070,7 +1070,7 @@ namespace GALSANIX {
         }
 
         /// <summary>
-        /// Run, pause, move and cancel work only while a flow is active.
+        /// Run, pause, move, cancel and paste work only while a flow is active.
         /// </summary>
         private bool CanHandleActiveFlowCommand(object param) {
             return IbisFlowActive != null;
@@ -1594,11 +1594,12 @@ namespace GALSANIX {
                 // stop bits. A known port keeps its saved settings.
                 SerialPortEx serialPort = serialPortNotExists ? new SerialPortEx(port, 1200, Parity.Even, 7, StopBits.Two) : SerialPortCollection.First(element => element.Name == port);
 
-                // A null Port means the port is new or came back after removal. It is created
-                // again and gets the handler, so it reports to SerialPortsActive once more.
+                // A null Port means the port is new, loaded from the file or came back after
+                // removal. It is created again; only a new port gets the handler, since the others
+                // have it already, so each port reports to SerialPortsActive once.
                 if(serialPort.Port == null) {
                     serialPort.Create();
-                    serialPort.PropertyChanged += OnSerialPortExPropertyChanged;
+                    if(serialPortNotExists) serialPort.PropertyChanged += OnSerialPortExPropertyChanged;
                     Dispatcher.BeginInvoke(new Action(() => { Logger.Info(string.Format(Properties.Resources.LOG_PORT_FOUND, serialPort.Name)); }));
                 }
                 if(serialPort.State != SerialPortStates.Open) {

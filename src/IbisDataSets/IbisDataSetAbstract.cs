@@ -196,6 +196,7 @@ namespace GALSANIX.Classes.IbisDataSets
       {
         if (_fields.Equals(value)) return;
         _fields = value;
+        SubscribeFields(value);
         OnPropertyChanged(nameof(Fields));
       }
     }
@@ -207,6 +208,7 @@ namespace GALSANIX.Classes.IbisDataSets
       {
         if (_parameter.Equals(value)) return;
         _parameter = value;
+        SubscribeFields(value);
         OnPropertyChanged(nameof(Parameter));
       }
     }
@@ -492,6 +494,17 @@ namespace GALSANIX.Classes.IbisDataSets
     protected virtual void OnFieldPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
       CheckIbisFieldChange();
+    }
+
+    // A collection put in from outside, e.g. a template's clone, reports to this data set too,
+    // with the fields it already holds.
+    private void SubscribeFields(ObservableCollection<IbisFieldAbstract> fields)
+    {
+      fields.CollectionChanged += OnFieldsCollectionChanged;
+      foreach (INotifyPropertyChanged field in fields)
+      {
+        field.PropertyChanged += OnFieldPropertyChanged;
+      }
     }
 
     // Only Add actions subscribe fields.

@@ -191,11 +191,12 @@ namespace GALSANIX.Classes.IbisFlows
             await TaskEx.Delay(500);
             while(this.IsActive && this.IsRunning && !this.IsCancelled)
             {
+                int step = this.Step;
                 this.IbisFlowTriggers.ElementAt(this.Step).Perform();
-                // A forced cancel keeps Step on the interrupted trigger, so navigation code can
-                // place it explicitly. A flow stopped meanwhile (CancelFlow) keeps the step it
-                // was given.
-                if(!this.IsCancelled && this.IsRunning)
+                // A forced cancel keeps Step on the interrupted trigger, and a move during the
+                // step (MoveBackward, MoveToIndex) has placed it already, so the loop goes on from
+                // there. A flow stopped meanwhile (CancelFlow) keeps the step it was given.
+                if(!this.IsCancelled && this.IsRunning && step == this.Step)
                 {
                     this.Step++;
                 }
@@ -259,11 +260,9 @@ namespace GALSANIX.Classes.IbisFlows
             }
             finally
             {
-                // Setting Step clears IsCancelled, so if the interrupted trigger returns
-                // afterwards, the loop still adds one. Subtracting two then nets one step back.
-                // Example: running at 3 is set to 1, and the loop then moves it to 2.
-                this.Step = (isRunning) ? this.Step - 2 : this.Step - 1;
-                this.IsRunning = isRunning;
+                // Setting Step clears IsCancelled, so the running loop goes on from the new step
+                // once the interrupted trigger returns. Below 0 the Step setter stops the run.
+                this.Step = this.Step - 1;
             }
         }
 
@@ -279,10 +278,9 @@ namespace GALSANIX.Classes.IbisFlows
             }
             finally
             {
-                // Same compensation as in MoveBackward: index - 1 plus the loop's increment lands
-                // on index.
-                this.Step = (isRunning) ? index - 1 : index;
-                this.IsRunning = isRunning;
+                // As in MoveBackward, a running loop goes on from index. The next index is a
+                // change of Step too, so it clears the cancel.
+                this.Step = index;
             }
         }
 
