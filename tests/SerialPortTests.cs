@@ -122,6 +122,21 @@ namespace IBIS.Tests
         }
 
         [Fact]
+        public void ChangedSettingsReachThePortClosedOrOpen()
+        {
+            SerialPortEx port = this._port = new SerialPortEx(this._near, 9600, Parity.None, 7, StopBits.One);
+            port.Create();
+
+            port.DataBits = 8;
+            port.Selected = true;
+            Assert.Equal(SerialPortStates.Open, port.State);
+            Assert.Equal(8, port.Port.DataBits);
+
+            port.BaudRate = 19200;
+            Assert.Equal(19200, port.Port.BaudRate);
+        }
+
+        [Fact]
         public void PortsFileKeepsNamesAndSettings()
         {
             ObservableCollection<SerialPortEx> ports = new ObservableCollection<SerialPortEx>

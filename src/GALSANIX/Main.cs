@@ -1486,9 +1486,12 @@ namespace GALSANIX {
             MainTabControl.SelectedIndex = 0;
         }
 
+        /// <summary>
+        /// CellEditEnding comes before the edit is committed to the template, so the templates are
+        /// saved afterwards, through the dispatcher.
+        /// </summary>
         private void OnIbisTemplatesDataGridCellEditEnding(object sender, DataGridCellEditEndingEventArgs e) {
-            Dispatcher.BeginInvoke(new Action(() => { Logger.Debug(@"Vorlage umbenannt"); }));
-            SerializeIbisTemplates();
+            Dispatcher.BeginInvoke(new Action(() => { Logger.Debug(@"Vorlage umbenannt"); SerializeIbisTemplates(); }));
         }
 
         private void OnIbisFlowsDataGridDoubleClick(object sender, MouseButtonEventArgs e) {

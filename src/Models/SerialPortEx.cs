@@ -21,15 +21,59 @@ namespace GALSANIX.Models
         private SerialPortStates _state = SerialPortStates.Registered;
         private SerialPort _port;
         private bool _selected;
+        private int _baudRate;
+        private Parity _parity;
+        private int _dataBits;
+        private StopBits _stopBits;
 
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
         public string Name { get; set; }
-        public int BaudRate { get; set; }
-        public Parity Parity { get; set; }
-        public int DataBits { get; set; }
-        public StopBits StopBits { get; set; }
+
+        /// <summary>
+        /// The four settings reach the port object as they are changed: an open port takes them at
+        /// once, a closed one when it is opened.
+        /// </summary>
+        public int BaudRate
+        {
+            get { return this._baudRate; }
+            set
+            {
+                this._baudRate = value;
+                this.Apply(port => port.BaudRate = value);
+            }
+        }
+
+        public Parity Parity
+        {
+            get { return this._parity; }
+            set
+            {
+                this._parity = value;
+                this.Apply(port => port.Parity = value);
+            }
+        }
+
+        public int DataBits
+        {
+            get { return this._dataBits; }
+            set
+            {
+                this._dataBits = value;
+                this.Apply(port => port.DataBits = value);
+            }
+        }
+
+        public StopBits StopBits
+        {
+            get { return this._stopBits; }
+            set
+            {
+                this._stopBits = value;
+                this.Apply(port => port.StopBits = value);
+            }
+        }
 
         [XmlIgnore]
         public SerialPortStates State
@@ -189,6 +233,22 @@ namespace GALSANIX.Models
             catch (Exception e)
             {
                 SerialPortEx.Log(() => Logger.Debug(Resources.ERROR_PORT_CLOSE + this.Name, e.Message));
+            }
+        }
+
+        /// <summary>
+        /// A port that refuses a setting keeps its old one; the error names the settings.
+        /// </summary>
+        private void Apply(Action<SerialPort> apply)
+        {
+            if (this.Port == null) return;
+            try
+            {
+                apply(this.Port);
+            }
+            catch (Exception e)
+            {
+                SerialPortEx.Log(() => Logger.Error(string.Format(Resources.ERROR_PORT_ERROR, this.Name, e.GetType().Name, this.BaudRate, this.Parity, this.DataBits, this.StopBits), e.Message));
             }
         }
 
