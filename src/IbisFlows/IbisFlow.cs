@@ -250,20 +250,7 @@ namespace GALSANIX.Classes.IbisFlows
 
         public void MoveBackward()
         {
-            var isRunning = this.IsRunning;
-            try
-            {
-                if (isRunning)
-                {
-                    this.StopFlow(true);
-                }
-            }
-            finally
-            {
-                // Setting Step clears IsCancelled, so the running loop goes on from the new step
-                // once the interrupted trigger returns. Below 0 the Step setter stops the run.
-                this.Step = this.Step - 1;
-            }
+            this.MoveToIndex(this.Step - 1);
         }
 
         public void MoveToIndex(int index)
@@ -278,8 +265,8 @@ namespace GALSANIX.Classes.IbisFlows
             }
             finally
             {
-                // As in MoveBackward, a running loop goes on from index. The next index is a
-                // change of Step too, so it clears the cancel.
+                // Setting Step clears IsCancelled, so the running loop goes on from index once
+                // the interrupted trigger returns. Below 0 the Step setter stops the run.
                 this.Step = index;
             }
         }
