@@ -242,8 +242,8 @@ namespace GALSANIX.Classes.IbisDataSets
     // constructor body.
     protected IbisDataSetAbstract()
     {
-      Fields.CollectionChanged += OnFieldsCollectionChanged;
-      Parameter.CollectionChanged += OnFieldsCollectionChanged;
+      SubscribeFields(Fields);
+      SubscribeFields(Parameter);
 
       AddCategories();
       AddLabels();
@@ -496,8 +496,8 @@ namespace GALSANIX.Classes.IbisDataSets
       CheckIbisFieldChange();
     }
 
-    // A collection put in from outside, e.g. a template's clone, reports to this data set too,
-    // with the fields it already holds.
+    // Used by the constructor and for a collection put in from outside, e.g. a template's clone,
+    // which then reports to this data set too, with the fields it already holds.
     private void SubscribeFields(ObservableCollection<IbisFieldAbstract> fields)
     {
       fields.CollectionChanged += OnFieldsCollectionChanged;
