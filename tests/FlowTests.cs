@@ -138,7 +138,7 @@ namespace IBIS.Tests
         // Main's sender sends a template only when it differs from the one it holds, so A run
         // again after B (manual, not sent) shows only in the step.
         [Fact]
-        public void MovesToTheFirstOrTheNextStepGoOnInOneLoop()
+        public void MovesToTheFirstTheSameOrTheNextStepGoOnInOneLoop()
         {
             this.Start(true, false, Timed("A"), Manual("B"), Timed("C"));
             this.WaitForRunningStep(1);
@@ -147,6 +147,9 @@ namespace IBIS.Tests
             this.WaitForRunningStep(0);
             this.WaitForRunningStep(1);
             Assert.Equal("A", this.Sent);
+
+            this._ui.Run(() => this._flow.MoveToIndex(1));
+            this.WaitForRunningStep(1);
 
             this._ui.Run(() => this._flow.MoveToIndex(2));
             this.WaitFor(flow => !flow.IsRunning);

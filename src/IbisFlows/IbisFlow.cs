@@ -165,6 +165,10 @@ namespace GALSANIX.Classes.IbisFlows
         [XmlIgnore]
         public bool IsCancelled { get; set; }
 
+        // Set by a move while running, so the loop goes on from the step it was given, even the
+        // one it was on.
+        private bool _isMoved;
+
         public IbisFlow()
         {
             this.IbisFlowTriggers = new ObservableCollection<IbisFlowTriggerAbstract>();
@@ -191,12 +195,12 @@ namespace GALSANIX.Classes.IbisFlows
             await TaskEx.Delay(500);
             while(this.IsActive && this.IsRunning && !this.IsCancelled)
             {
-                int step = this.Step;
+                this._isMoved = false;
                 this.IbisFlowTriggers.ElementAt(this.Step).Perform();
                 // A forced cancel keeps Step on the interrupted trigger, and a move during the
                 // step (MoveBackward, MoveToIndex) has placed it already, so the loop goes on from
                 // there. A flow stopped meanwhile (CancelFlow) keeps the step it was given.
-                if(!this.IsCancelled && this.IsRunning && step == this.Step)
+                if(!this.IsCancelled && this.IsRunning && !this._isMoved)
                 {
                     this.Step++;
                 }
@@ -265,9 +269,14 @@ namespace GALSANIX.Classes.IbisFlows
             }
             finally
             {
-                // Setting Step clears IsCancelled, so the running loop goes on from index once
-                // the interrupted trigger returns. Below 0 the Step setter stops the run.
+                // The running loop goes on from index once the interrupted trigger returns, also
+                // when index is the step it was on. Below 0 the Step setter stops the run.
                 this.Step = index;
+                if (isRunning)
+                {
+                    this._isMoved = true;
+                    this.IsCancelled = false;
+                }
             }
         }
 
