@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using GALSANIX.Classes.IbisDataSets;
 using GALSANIX.Classes.Logger;
-using GALSANIX.Properties;
 using Xunit;
 
 namespace IBIS.Tests
@@ -108,7 +107,7 @@ namespace IBIS.Tests
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
 
-            Assert.Equal(Resources.PLACEHOLDER_FILE_ERROR_LOAD_FAILED, Send(DataSet("<File=" + file + ">")));
+            Assert.Equal("'file' error: load '" + file + "' failed.", Send(DataSet("<File=" + file + ">")));
         }
 
         [Fact]

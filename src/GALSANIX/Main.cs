@@ -745,7 +745,7 @@ namespace GALSANIX {
                         .OrderBy(element => element.IsActive)
                         .FirstOrDefault();
                 if(ibisFlow != null) {
-                    Logger.Info(Properties.Resources.IBIS_STARTUP_DATA_FLOW_ACTIVATED, ibisFlow.Name);
+                    Logger.Info(string.Format(Properties.Resources.IBIS_STARTUP_DATA_FLOW_ACTIVATED, ibisFlow.Name));
                     IbisFlowActive = ibisFlow;
                     MainTabControl.SelectedIndex = 2;
                     return;
@@ -756,7 +756,7 @@ namespace GALSANIX {
                 IbisTemplate ibisTemplate = IbisTemplates
                         .FirstOrDefault(element => element.IsStartupData);
                 if(ibisTemplate != null) {
-                    Logger.Info(Properties.Resources.IBIS_STARTUP_DATA_TEMPLATE_ACTIVATED, ibisTemplate.Name);
+                    Logger.Info(string.Format(Properties.Resources.IBIS_STARTUP_DATA_TEMPLATE_ACTIVATED, ibisTemplate.Name));
                     IbisSender.Data = ibisTemplate;
                     MainTabControl.SelectedIndex = 1;
                     return;

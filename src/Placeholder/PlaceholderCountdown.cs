@@ -61,7 +61,7 @@ namespace GALSANIX.Classes.Placeholder
             // in Output. ToString then always returns empty.
             if (DateTime == System.DateTime.MinValue || DateTime < System.DateTime.Now || Format == TimeSpanFormat.Unset)
             {
-                Output = Resources.PLACEHOLDER_COUNTDOWN_ERROR_INVALID_FORMAT;
+                Output = string.Format(Resources.PLACEHOLDER_COUNTDOWN_ERROR_INVALID_FORMAT, Data);
                 Logger.Logger.Error(Output);
 
                 return;

@@ -149,7 +149,7 @@ namespace GALSANIX.Classes.Placeholder
             }
 
             // If the file cannot be read, this error text is inserted instead of content.
-            return Resources.PLACEHOLDER_FILE_ERROR_LOAD_FAILED;
+            return string.Format(Resources.PLACEHOLDER_FILE_ERROR_LOAD_FAILED, Data);
         }
 
         private string ReadAllLines()
@@ -164,7 +164,7 @@ namespace GALSANIX.Classes.Placeholder
             }
 
             // If the file cannot be read, this error text is inserted instead of content.
-            return Resources.PLACEHOLDER_FILE_ERROR_LOAD_FAILED;
+            return string.Format(Resources.PLACEHOLDER_FILE_ERROR_LOAD_FAILED, Data);
         }
     }
 }
