@@ -43,6 +43,17 @@ namespace IBIS.Tests
             Assert.Equal("Error,Info", string.Join(",", Logger.Data.Select(entry => entry.Message)));
         }
 
+        // Characters XML forbids are dropped; one above 0xFFFF, held as a surrogate pair, stays.
+        [Fact]
+        public void Add_DropsCharactersXmlForbidsButKeepsSurrogatePairs()
+        {
+            Logger.SetLevel(LogLevel.Info);
+
+            Logger.Info("Linie\u0001 7 \U0001F68C");
+
+            Assert.Equal("Linie 7 \U0001F68C", Logger.Data[0].Message);
+        }
+
         [Fact]
         public void SetLogFile_StartsFreshFileAndWritesEachEntryUntilTurnedOff()
         {

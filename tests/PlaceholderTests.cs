@@ -39,6 +39,12 @@ namespace IBIS.Tests
         }
 
         [Fact]
+        public void TwoPlaceholdersOnOneLineAreBothResolved()
+        {
+            Assert.Equal("1 von A,2 von B", SendTimes(DataSet("<Counter=1;2> von <Stack=A;B>"), 2));
+        }
+
+        [Fact]
         public void Random_DrawsBothBoundsAndNothingOutside()
         {
             var dataSet = DataSet("<Random=1;3>");

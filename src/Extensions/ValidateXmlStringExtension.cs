@@ -34,8 +34,9 @@ namespace GALSANIX.Classes.Extensions
             for (var i = startIndex; i < len; i++)
             {
                 // Illegal characters are dropped, not replaced, so the result can be shorter than
-                // the input.
-                if (IsLegalXmlChar(s[i])) sb.Append(s[i]);
+                // the input. A surrogate pair is one legal character above 0xFFFF and stays whole.
+                if (char.IsSurrogatePair(s, i)) sb.Append(s[i]).Append(s[++i]);
+                else if (IsLegalXmlChar(s[i])) sb.Append(s[i]);
             }
 
             return sb.ToString();
@@ -61,7 +62,8 @@ namespace GALSANIX.Classes.Extensions
             int len = s.Length;
             for (var i = startIndex; i < len; i++)
             {
-                if (!IsLegalXmlChar(s[i])) return i;
+                if (char.IsSurrogatePair(s, i)) i++;
+                else if (!IsLegalXmlChar(s[i])) return i;
             }
 
             return -1;
@@ -83,6 +85,7 @@ namespace GALSANIX.Classes.Extensions
             if (c >= 0x20 && c <= 0xD7FF) return true;
             // Below 0x20, only tab, line feed and carriage return are allowed.
             if (c < 0x20) return c == 0x9 || c == 0xA || c == 0xD;
+            // A surrogate half alone is illegal; the callers keep a whole pair.
             return c >= 0xE000 && c <= 0xFFFD || c > 0xFFFF;
         }
     }

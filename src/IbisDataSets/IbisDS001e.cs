@@ -5,7 +5,7 @@ using GALSANIX.Classes.IbisFields;
 namespace GALSANIX.Classes.IbisDataSets
 {
     /// <summary>
-    /// Differs from IbisDS001d only in the prefix "lC" and an eight-character text field.
+    /// Differs from IbisDS001d only in an eight-character text field; the prefix "lC" is the same.
     /// </summary>
     [Serializable]
     public class IbisDS001e : IbisDS001d

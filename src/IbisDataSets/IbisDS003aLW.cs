@@ -162,7 +162,7 @@ namespace GALSANIX.Classes.IbisDataSets
             this.Parameter[7].Error = this.Fields[3].Output.Length > 0 && this.Parameter[7].Output == "F" ? Resources.IBIS_DATASET_ERROR_DS003ALW_MULTILINE_1 : "";
             this.Parameter[10].Error = this.Fields[3].Output.Length > 0 && this.Parameter[10].Output == "F" ? Resources.IBIS_DATASET_ERROR_DS003ALW_MULTILINE_2 : "";
 
-            this.Parameter[13].Error = this.Fields[4].Output.Length > 0 && this.Parameter[13].Output == "F" ? Resources.IBIS_DATASET_ERROR_DS003ALW_MULTILINE_2 : "";
+            this.Parameter[13].Error = this.Fields[5].Output.Length > 0 && this.Parameter[13].Output == "F" ? Resources.IBIS_DATASET_ERROR_DS003ALW_MULTILINE_2 : "";
             this.Parameter[16].Error = this.Fields[5].Output.Length > 0 && this.Parameter[16].Output == "F" ? Resources.IBIS_DATASET_ERROR_DS003ALW_MULTILINE_2 : "";
 
 

@@ -20,11 +20,8 @@ namespace GALSANIX.Classes.IbisDataSets
         {
         }
 
-        /// <summary>
-        /// This chains to the parameterless constructor, so createDefault has no effect here.
-        /// </summary>
         public IbisDS190(bool createDefault)
-            : this()
+            : base(createDefault)
         {
         }
 

@@ -149,7 +149,7 @@ namespace GALSANIX.Classes.IbisFields
                 this.Placeholders.Clear();
                 return;
             }
-            Regex rex = new Regex(@"\<.+\>");
+            Regex rex = new Regex(@"\<.+?\>");
             foreach (Match match in rex.Matches(this.Value))
             {
                 string placeholder = new PlaceholderShortcodeConverter().Convert(match.Value, null, null, new CultureInfo("de-DE")).ToString();
@@ -165,7 +165,7 @@ namespace GALSANIX.Classes.IbisFields
                 // A null instance leaves the shortcode text in Output as typed.
                 if (this.Placeholders[placeholder] != null)
                 {
-                    this.Output = this.Value.Replace(match.Value, (this.Placeholders[placeholder]).ToString());
+                    this.Output = this.Output.Replace(match.Value, (this.Placeholders[placeholder]).ToString());
                 }
             }
         }
