@@ -2,11 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using GALSANIX.Classes.IbisFlows;
 using GALSANIX.Classes.IbisFlowTriggers;
 using GALSANIX.Classes.IbisSender;
 using GALSANIX.Classes.IbisTemplates;
+using GALSANIX.Classes.Logger;
 using Xunit;
 
 namespace IBIS.Tests
@@ -172,6 +174,38 @@ namespace IBIS.Tests
             Assert.Equal("A", this.Sent);
             Assert.Equal(0, this._ui.Get(() => this._flow.Step));
             Assert.False(this._ui.Get(() => this._flow.IsRunning || this._flow.IsActive));
+        }
+
+        // In the window, the log refuses entries from another thread, such as the finalizer's: a
+        // step collected while another one runs is cancelled without a word.
+        [Fact]
+        public void StepCollectedWhileAnotherRunsLogsNothing()
+        {
+            LogLevel levels = Logger.LogLevels;
+            Logger.SetLevel(LogLevel.Debug | LogLevel.Error);
+            try
+            {
+                this.PerformStepAndDropIt();
+                this.Start(false, false, Manual("B"));
+                this._ui.Run(() => this._flow.IsRunning = true);
+                this.WaitForRunningStep(0);
+                int entries = Logger.Data.Count;
+
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+
+                Assert.Equal(entries, Logger.Data.Count);
+            }
+            finally
+            {
+                Logger.SetLevel(levels);
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void PerformStepAndDropIt()
+        {
+            this._ui.Run(() => Timed("A").Perform());
         }
 
         [Fact]

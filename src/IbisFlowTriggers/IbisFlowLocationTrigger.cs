@@ -15,8 +15,7 @@ namespace GALSANIX.Classes.IbisFlowTriggers
     public class IbisFlowLocationTrigger : IbisFlowTriggerAbstract
     {
         /// <summary>
-        /// All instances share one watcher. It is created once, with the handlers of the instance
-        /// that created it.
+        /// All instances share one watcher. It is created once, and each instance adds its handlers.
         /// </summary>
         private static GeoCoordinateWatcher GpsWatcher;
         private double FirstDistance { get; set; }
@@ -48,6 +47,8 @@ namespace GALSANIX.Classes.IbisFlowTriggers
         {
             if (GpsWatcher != null)
             {
+                GpsWatcher.StatusChanged += OnGpsWatcherStatusChanged;
+                GpsWatcher.PositionChanged += OnGpsWatcherPositionChanged;
                 return;
             }
 
@@ -63,8 +64,9 @@ namespace GALSANIX.Classes.IbisFlowTriggers
 
             if (e.Status == GeoPositionStatus.Disabled)
             {
-                // Cancellation is null until Perform has run.
-                Cancellation?.Cancel();
+                // A forced cancel ends the step as cancelled, so its template is not sent. Cancel
+                // does nothing until Perform has run.
+                Cancel(true);
             }
         }
 
@@ -96,8 +98,9 @@ namespace GALSANIX.Classes.IbisFlowTriggers
                 if (e.Position.Location.GetDistanceTo(new GeoCoordinate(Latitude, Longitude)) <= Radius)
                 {
                     // Cancelling ends the wait loop normally, so the step counts as reached and
-                    // its template is sent.
-                    Application.Current.Dispatcher.Invoke(() => { Cancellation.Cancel(); });
+                    // its template is sent. Every instance hears the watcher, and Cancel does
+                    // nothing for one that has not run.
+                    Application.Current.Dispatcher.Invoke(() => { Cancel(false); });
                 }
             }
             catch (Exception exception)

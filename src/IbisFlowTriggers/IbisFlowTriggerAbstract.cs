@@ -82,9 +82,11 @@ namespace GALSANIX.Classes.IbisFlowTriggers
             Template = template;
         }
 
+        // A trigger that is collected is not running, so its source is cancelled without force:
+        // nothing is thrown or logged on the finalizer thread.
         ~IbisFlowTriggerAbstract()
         {
-            Cancel(true);
+            Cancel(false);
         }
 
         public override string ToString()

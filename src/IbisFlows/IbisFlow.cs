@@ -190,6 +190,7 @@ namespace GALSANIX.Classes.IbisFlows
         {
             if(this.IbisFlowTriggers.Count <= this.Step)
             {
+                this.IsRunning = false;
                 return;
             }
             await TaskEx.Delay(500);
