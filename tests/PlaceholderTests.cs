@@ -36,6 +36,8 @@ namespace IBIS.Tests
         public void Counter_CountsFromLowerToUpperBoundThenStartsOver()
         {
             Assert.Equal("Nr 5,Nr 6,Nr 7,Nr 5", SendTimes(DataSet("Nr <Counter=5;7>"), 4));
+            // A lower bound of 0 is a count like any other.
+            Assert.Equal("0,1,2,0", SendTimes(DataSet("<Counter=0;2>"), 4));
         }
 
         [Fact]
@@ -93,6 +95,8 @@ namespace IBIS.Tests
         [InlineData(";1;2;4", "BCD")]
         // Columns beyond the line give empty text.
         [InlineData(";1;6;9", "")]
+        // An end column before the start column shows the error instead of the text.
+        [InlineData(";1;4;2", "'file' error: stop column '2' invalid.")]
         public void File_ShowsTheFileOrPartOfALine(string parameters, string expected)
         {
             string file = Path.GetTempFileName();

@@ -10,7 +10,7 @@ namespace GALSANIX.Classes.Placeholder
     /// </summary>
     public class PlaceholderCounter : PlaceholderAbstract
     {
-        private int Counter { get; set; }
+        private int? Counter { get; set; }
 
         public PlaceholderCounter(object data)
         {
@@ -43,9 +43,9 @@ namespace GALSANIX.Classes.Placeholder
                 Array.Sort(dataArray);
             }
 
-            // 0 means not started. ToString shows 0 until the first Refresh jumps to the lower
+            // null means not started. ToString shows 0 until the first Refresh jumps to the lower
             // bound.
-            Counter = 0;
+            Counter = null;
             Data = dataArray;
         }
 
@@ -56,14 +56,13 @@ namespace GALSANIX.Classes.Placeholder
                 return;
             }
 
-            // For example, bounds 1..3 give 1, 2, 3, 1. A count that reaches 0 is treated as not
-            // started, so the next Refresh restarts at the lower bound.
-            Counter = Counter == 0 || Counter >= counterData[1] ? counterData[0] : Counter + 1;
+            // For example, bounds 1..3 give 1, 2, 3, 1, and bounds 0..2 give 0, 1, 2, 0.
+            Counter = Counter == null || Counter >= counterData[1] ? counterData[0] : Counter + 1;
         }
 
         public override string ToString()
         {
-            return Counter.ToString();
+            return (Counter ?? 0).ToString();
         }
     }
 }

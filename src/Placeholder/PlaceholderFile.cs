@@ -45,7 +45,7 @@ namespace GALSANIX.Classes.Placeholder
             }
             catch
             {
-                Output = Resources.PLACEHOLDER_FILE_ERROR_INVALID_ROW;
+                Output = string.Format(Resources.PLACEHOLDER_FILE_ERROR_INVALID_ROW, parameter[1]);
 
                 return;
             }
@@ -56,7 +56,7 @@ namespace GALSANIX.Classes.Placeholder
             }
             catch
             {
-                Output = Resources.PLACEHOLDER_FILE_ERROR_INVALID_START;
+                Output = string.Format(Resources.PLACEHOLDER_FILE_ERROR_INVALID_START, parameter[2]);
 
                 return;
             }
@@ -67,7 +67,7 @@ namespace GALSANIX.Classes.Placeholder
             }
             catch
             {
-                Output = Resources.PLACEHOLDER_FILE_ERROR_INVALID_STOP;
+                Output = string.Format(Resources.PLACEHOLDER_FILE_ERROR_INVALID_STOP, parameter[3]);
 
                 return;
             }
@@ -75,7 +75,7 @@ namespace GALSANIX.Classes.Placeholder
             // End before start is checked only when an end was given.
             if (parameter.Length > 3 && EndPosition < StartPosition)
             {
-                Output = Resources.PLACEHOLDER_FILE_ERROR_INVALID_STOP;
+                Output = string.Format(Resources.PLACEHOLDER_FILE_ERROR_INVALID_STOP, parameter[3]);
             }
         }
 
@@ -86,7 +86,8 @@ namespace GALSANIX.Classes.Placeholder
 
         public override string ToString()
         {
-            if (Data == null)
+            // An error found in the constructor is shown in place of the file's text.
+            if (Data == null || Output.Length > 0)
             {
                 return Output;
             }
