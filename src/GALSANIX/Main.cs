@@ -1054,7 +1054,7 @@ namespace GALSANIX {
         private void OnDeleteTemplateCommand(object param) {
             IbisTemplate template = param as IbisTemplate;
             if(template == null) return;
-            if(MessageBox.Show(Properties.Resources.MESSAGES_FLOWS_DELETE, Properties.Resources.MESSAGES_TEMPLATES_DELETE_TITLE, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes) {
+            if(MessageBox.Show(Properties.Resources.MESSAGES_TEMPLATES_DELETE, Properties.Resources.MESSAGES_TEMPLATES_DELETE_TITLE, MessageBoxButton.YesNo, MessageBoxImage.Asterisk) == MessageBoxResult.Yes) {
                 IbisTemplates.Remove(template);
                 // Once the last template is gone, the manual order is forgotten and alphabetical
                 // sorting returns on the next start.
@@ -1433,7 +1433,7 @@ namespace GALSANIX {
             if(grid.ActualWidth > gridTagWidth && windowState == WindowResizingState.OverMinimumAndHandled) {
                 return;
             }
-            if(grid.ActualWidth < gridTagWidth && windowState == WindowResizingState.BelowMinimumAndHandled) {
+            if(grid.ActualWidth <= gridTagWidth && windowState == WindowResizingState.BelowMinimumAndHandled) {
                 return;
             }
 
@@ -1573,16 +1573,17 @@ namespace GALSANIX {
 
         /// <summary>
         /// Runs on a System.Timers thread, so additions to the bound collection and all logging are
-        /// marshalled to the dispatcher.
+        /// marshalled to the dispatcher, and the collection is read from a copy taken there.
         /// </summary>
         private void OnSerialPortObserverElapsed(object sender, ElapsedEventArgs e) {
             string[] ports = SerialPortEx.GetList();
+            SerialPortEx[] serialPorts = Dispatcher.Invoke(() => SerialPortCollection.ToArray());
 
             // Walks backwards through the list. Ports that are no longer listed are kept in the
             // collection but lose their port object and are marked Removed. They are only logged
             // if they were open or available before.
-            for (int i = SerialPortCollection.Count - 1; i >= 0; i--) {
-                SerialPortEx serialPort = SerialPortCollection.ElementAt(i);
+            for (int i = serialPorts.Length - 1; i >= 0; i--) {
+                SerialPortEx serialPort = serialPorts[i];
                 if(!ports.Contains(serialPort.Name)) {
                     if(serialPort.State == SerialPortStates.Open || serialPort.State == SerialPortStates.Available) Dispatcher.BeginInvoke(new Action(() => { Logger.Info(string.Format(Properties.Resources.LOG_PORT_REMOVED, serialPort.Name)); }));
                     serialPort.Port = null;
@@ -1592,10 +1593,10 @@ namespace GALSANIX {
 
             foreach (string port in ports) {
                 // Prüfen, ob es vorhanden ist, sonst einmalig Standardwerte setzen
-                bool serialPortNotExists = SerialPortCollection.Count(element => element.Name == port) == 0;
+                bool serialPortNotExists = serialPorts.Count(element => element.Name == port) == 0;
                 // A port seen for the first time gets 1200 baud, even parity, 7 data bits and two
                 // stop bits. A known port keeps its saved settings.
-                SerialPortEx serialPort = serialPortNotExists ? new SerialPortEx(port, 1200, Parity.Even, 7, StopBits.Two) : SerialPortCollection.First(element => element.Name == port);
+                SerialPortEx serialPort = serialPortNotExists ? new SerialPortEx(port, 1200, Parity.Even, 7, StopBits.Two) : serialPorts.First(element => element.Name == port);
 
                 // A null Port means the port is new, loaded from the file or came back after
                 // removal. It is created again; only a new port gets the handler, since the others
@@ -1628,7 +1629,7 @@ namespace GALSANIX {
 
             // Polls every 10 s while at least one port is open, otherwise every 2 s.
             try {
-                ((Timer)sender).Interval = SerialPortCollection.Count(element => element.State == SerialPortStates.Open) > 0 ? 10000 : 2000;
+                ((Timer)sender).Interval = serialPorts.Count(element => element.State == SerialPortStates.Open) > 0 ? 10000 : 2000;
             } catch { }
         }
 
