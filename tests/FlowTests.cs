@@ -185,7 +185,7 @@ namespace IBIS.Tests
             Logger.SetLevel(LogLevel.Debug | LogLevel.Error);
             try
             {
-                this.PerformStepAndDropIt();
+                PerformStepAndDropIt();
                 this.Start(false, false, Manual("B"));
                 this._ui.Run(() => this._flow.IsRunning = true);
                 this.WaitForRunningStep(0);
@@ -202,10 +202,11 @@ namespace IBIS.Tests
             }
         }
 
+        // On a thread of its own that then ends, so that no stack still refers to the step.
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void PerformStepAndDropIt()
+        private static void PerformStepAndDropIt()
         {
-            this._ui.Run(() => Timed("A").Perform());
+            using (var ui = new UiThread()) ui.Run(() => Timed("A").Perform());
         }
 
         [Fact]
