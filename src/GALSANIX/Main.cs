@@ -42,7 +42,7 @@ using Window = System.Windows.Window;
 using WindowState = System.Windows.WindowState;
 
 namespace GALSANIX {
-    public partial class Main : Window, INotifyPropertyChanged, System.Windows.Markup.IComponentConnector, System.Windows.Markup.IStyleConnector {
+    public partial class Main : Window, INotifyPropertyChanged {
         #region Member
 
         /// <summary>
@@ -643,7 +643,7 @@ namespace GALSANIX {
             SerialPortDataGrid.ItemsSource = SerialPortCollection;
             LogDataGrid.ItemsSource = Logger.Data;
 
-            CollectionView ibisDataSetSource = (CollectionView)CollectionViewSource.GetDefaultView(IbisDataSetsDataGrid.ItemsSource);
+            ICollectionView ibisDataSetSource = CollectionViewSource.GetDefaultView(IbisDataSetsDataGrid.ItemsSource);
 
             // Groups by category. Within each group, active data sets come first, then entries are
             // sorted by key.
@@ -660,18 +660,18 @@ namespace GALSANIX {
                 return true;
             };
 
-            CollectionView ibisTemplatesSource = (CollectionView)CollectionViewSource.GetDefaultView(IbisTemplatesDataGrid.ItemsSource);
+            ICollectionView ibisTemplatesSource = CollectionViewSource.GetDefaultView(IbisTemplatesDataGrid.ItemsSource);
 
             ibisTemplatesSource.Filter = item => string.IsNullOrEmpty(IbisTemplatesListFilter) || !(((IbisTemplate)item).Name.IndexOf(IbisTemplatesListFilter, StringComparison.OrdinalIgnoreCase) < 0);
             // Alphabetical order applies only until the user has reordered by drag and drop.
             if(!Properties.Settings.Default.ManualSortedTemplates) ibisTemplatesSource.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
 
-            CollectionView ibisFlowsSource = (CollectionView)CollectionViewSource.GetDefaultView(IbisFlowsDataGrid.ItemsSource);
+            ICollectionView ibisFlowsSource = CollectionViewSource.GetDefaultView(IbisFlowsDataGrid.ItemsSource);
 
             ibisFlowsSource.Filter = item => string.IsNullOrEmpty(IbisFlowsListFilter) || !(((IbisFlow)item).Name.IndexOf(IbisFlowsListFilter, StringComparison.OrdinalIgnoreCase) < 0);
             if(!Properties.Settings.Default.ManualSortedFlows) ibisFlowsSource.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
 
-            CollectionView serialPortsSource = (CollectionView)CollectionViewSource.GetDefaultView(SerialPortDataGrid.ItemsSource);
+            ICollectionView serialPortsSource = CollectionViewSource.GetDefaultView(SerialPortDataGrid.ItemsSource);
 
             if(!Properties.Settings.Default.ManualSortedSerialPorts) serialPortsSource.SortDescriptions.Add(new SortDescription("Name", ListSortDirection.Ascending));
 
@@ -691,12 +691,12 @@ namespace GALSANIX {
                     // needed to decode the image before that.
                     memory.Position = 0;
 
-                    BitmapImage bitMapImage = new BitmapImage();
-                    bitMapImage.BeginInit();
-                    bitMapImage.StreamSource = memory;
-                    bitMapImage.CacheOption = BitmapCacheOption.OnLoad;
-                    bitMapImage.EndInit();
-                    PaypalImage.Source = bitMapImage;
+                    BitmapImage bitmapImage = new BitmapImage();
+                    bitmapImage.BeginInit();
+                    bitmapImage.StreamSource = memory;
+                    bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmapImage.EndInit();
+                    PaypalImage.Source = bitmapImage;
                 }
             } catch (Exception e) {
                 Logger.Error(Properties.Resources.ERROR_IMAGE_LOADED, e.Message);
@@ -707,12 +707,12 @@ namespace GALSANIX {
                     Properties.Resources.ABOUT_BANK_QR.Save(memory, ImageFormat.Png);
                     memory.Position = 0;
 
-                    BitmapImage bitMapImage = new BitmapImage();
-                    bitMapImage.BeginInit();
-                    bitMapImage.StreamSource = memory;
-                    bitMapImage.CacheOption = BitmapCacheOption.OnLoad;
-                    bitMapImage.EndInit();
-                    BankImage.Source = bitMapImage;
+                    BitmapImage bitmapImage = new BitmapImage();
+                    bitmapImage.BeginInit();
+                    bitmapImage.StreamSource = memory;
+                    bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                    bitmapImage.EndInit();
+                    BankImage.Source = bitmapImage;
                 }
             } catch (Exception e) {
                 Logger.Error(Properties.Resources.ERROR_IMAGE_LOADED, e.Message);
@@ -969,8 +969,8 @@ namespace GALSANIX {
             IbisFlowTimeSpanTrigger timeSpanTrigger = trigger as IbisFlowTimeSpanTrigger;
             if(timeSpanTrigger != null) {
                 // Non-numeric input gives 0 seconds.
-                int.TryParse(AddFlowTimeTriggerTextBox.Text, out int intTemp);
-                timeSpanTrigger.Seconds = intTemp;
+                int.TryParse(AddFlowTimeTriggerTextBox.Text, out int seconds);
+                timeSpanTrigger.Seconds = seconds;
             }
 
             IbisFlowLocationTrigger locationTrigger = trigger as IbisFlowLocationTrigger;
@@ -1476,12 +1476,12 @@ namespace GALSANIX {
             if(e?.OriginalSource is Border) return;
             IbisTemplate template = dataGrid.SelectedItem as IbisTemplate;
             if(template == null) return;
-            foreach (var templatePair in template.IbisDatasets) {
-                IbisDataSetAbstract ibis = templatePair.Clone() as IbisDataSetAbstract;
-                IbisDictionary[templatePair.Name].IsActive = true;
-                IbisDictionary[templatePair.Name].FieldsCount = ibis.FieldsCount;
-                IbisDictionary[templatePair.Name].Fields = ibis.Fields;
-                IbisDictionary[templatePair.Name].Parameter = ibis.Parameter;
+            foreach (IbisDataSetAbstract templateDataSet in template.IbisDatasets) {
+                IbisDataSetAbstract ibis = templateDataSet.Clone() as IbisDataSetAbstract;
+                IbisDictionary[templateDataSet.Name].IsActive = true;
+                IbisDictionary[templateDataSet.Name].FieldsCount = ibis.FieldsCount;
+                IbisDictionary[templateDataSet.Name].Fields = ibis.Fields;
+                IbisDictionary[templateDataSet.Name].Parameter = ibis.Parameter;
             }
             MainTabControl.SelectedIndex = 0;
         }
@@ -1529,12 +1529,12 @@ namespace GALSANIX {
             if(step == null) return;
             IbisTemplate template = step.Template;
             if(template == null) return;
-            foreach (var templatePair in template.IbisDatasets) {
-                IbisDataSetAbstract ibis = templatePair.Clone() as IbisDataSetAbstract;
-                IbisDictionary[templatePair.Name].IsActive = true;
-                IbisDictionary[templatePair.Name].FieldsCount = ibis.FieldsCount;
-                IbisDictionary[templatePair.Name].Fields = ibis.Fields;
-                IbisDictionary[templatePair.Name].Parameter = ibis.Parameter;
+            foreach (IbisDataSetAbstract templateDataSet in template.IbisDatasets) {
+                IbisDataSetAbstract ibis = templateDataSet.Clone() as IbisDataSetAbstract;
+                IbisDictionary[templateDataSet.Name].IsActive = true;
+                IbisDictionary[templateDataSet.Name].FieldsCount = ibis.FieldsCount;
+                IbisDictionary[templateDataSet.Name].Fields = ibis.Fields;
+                IbisDictionary[templateDataSet.Name].Parameter = ibis.Parameter;
             }
             FlowStepsActionComboBox.IsDropDownOpen = false;
             MainTabControl.SelectedIndex = 0;
