@@ -136,7 +136,7 @@ namespace GALSANIX.Classes.IbisDataSets
         {
             // Same block count as IbisDS003c. For example, 70 characters in 16-character blocks
             // gives 5, and empty data gives 1.
-            int blockCount = (int)Math.Max(1, Math.Ceiling((decimal)data.Count / (decimal)this.Fields[0].BlockLength));
+            int blockCount = (int)Math.Max(1, Math.Ceiling((decimal)data.Count / this.Fields[0].BlockLength));
             data.InsertRange(0, new GALSANIX.Converter.NumberToIbisHexConverter().Convert(blockCount, null, null, new System.Globalization.CultureInfo("de-DE")).ToString());
         }
 

@@ -142,7 +142,7 @@ namespace GALSANIX.Classes.IbisDataSets
             // Decimal division keeps the fraction before Ceiling. For example, 40 characters in
             // 16-character blocks gives 3. Empty data still counts as 1 block, and a BlockLength
             // of 0 throws DivideByZeroException.
-            int blockCount = (int)Math.Max(1, Math.Ceiling((decimal)data.Count / (decimal)this.Fields[0].BlockLength));
+            int blockCount = (int)Math.Max(1, Math.Ceiling((decimal)data.Count / this.Fields[0].BlockLength));
             data.InsertRange(0, new NumberToIbisHexConverter().Convert(blockCount, null, null, new System.Globalization.CultureInfo("de-DE")).ToString());
         }
 

@@ -118,8 +118,8 @@ namespace GALSANIX.Classes.IbisDataSets
         {
             // Formatted length divided by BlockLength, rounded up, at least 1. Example: 40 chars
             // gives 3, and 0 chars gives 1.
-            var count = (int)System.Math.Max(1, System.Math.Ceiling(decimal.Divide(data.Count, this.Fields[0].BlockLength)));
-            data.InsertRange(0, new NumberToIbisHexConverter().Convert(count, null, null, new CultureInfo("de-DE")).ToString());
+            var blockCount = (int)System.Math.Max(1, System.Math.Ceiling(decimal.Divide(data.Count, this.Fields[0].BlockLength)));
+            data.InsertRange(0, new NumberToIbisHexConverter().Convert(blockCount, null, null, new CultureInfo("de-DE")).ToString());
         }
 
         protected override void AddPrefix(ref List<char> data)

@@ -534,14 +534,13 @@ namespace GALSANIX.Classes.IbisDataSets
         IgnoreWhitespace = false
       };
 
-      object retValue = null;
       using (MemoryStream ms = new MemoryStream())
       {
         try
         {
           serializer.Serialize(ms, this);
           ms.Position = 0;
-          retValue = serializer.Deserialize(System.Xml.XmlReader.Create(ms, settings));
+          return serializer.Deserialize(System.Xml.XmlReader.Create(ms, settings));
         }
 
         catch (Exception e)
@@ -550,8 +549,6 @@ namespace GALSANIX.Classes.IbisDataSets
           return null;
         }
       }
-
-      return retValue;
     }
 
     #endregion

@@ -57,10 +57,10 @@ namespace GALSANIX.Classes.IbisDataSets
             return this.ResponseMatch.Captures.Count;
         }
 
-        public virtual bool Match(string Data)
+        public virtual bool Match(string data)
         {
-            Data = this.FormatBack(Data);
-            this.ResponseMatch = Regex.Match(Data, this.ResponsePattern);
+            data = this.FormatBack(data);
+            this.ResponseMatch = Regex.Match(data, this.ResponsePattern);
             return this.HandleResponse() > 0;
         }
     }

@@ -82,33 +82,33 @@ namespace GALSANIX.Classes.IbisDataSets {
         #endregion Constructors
 
         protected override void AddFieldData(ref List<char> data) {
-            string usage = "";
+            string content = "";
             // Lines after the first are preceded by "\n". A non-empty line starting with "." gets
             // a leading space, so "Hbf" and ".Nord" become "Hbf\n .Nord".
             for (int i = 0; i <= FieldsCount; i++) {
                 if (i > 0) {
-                    usage += "\n";
+                    content += "\n";
                 }
                 // The emptiness check must come first, because Substring(0, 1) throws on an empty
                 // string.
                 if (!Fields[i].IsEmpty()) {
                     if (Fields[i].ToString().Substring(0, 1) == ".") {
-                        usage += " ";
+                        content += " ";
                     }
                 }
-                usage += Fields[i];
+                content += Fields[i];
             }
             // Padding applies the first field's settings to the whole joined text.
-            usage = IbisDataSetAbstract.FillToBlockLength(usage, Fields[0]);
-            data.AddRange(Format(usage));
+            content = IbisDataSetAbstract.FillToBlockLength(content, Fields[0]);
+            data.AddRange(Format(content));
         }
 
         protected override void AddBlockCount(ref List<char> data) {
-            // The decimal casts keep the division from truncating. The result is the number of
+            // The decimal cast keeps the division from truncating. The result is the number of
             // blocks, never below 1. With a BlockLength of 16, 33 characters give 3 and 0
             // characters give 1.
-            int length = (int)Math.Max(1, Math.Ceiling(  (decimal)data.Count / (decimal)Fields[0].BlockLength));
-            data.InsertRange(0, new NumberToIbisHexConverter().Convert(length, null, null, System.Globalization.CultureInfo.CreateSpecificCulture("de-DE")).ToString());
+            int blockCount = (int)Math.Max(1, Math.Ceiling((decimal)data.Count / Fields[0].BlockLength));
+            data.InsertRange(0, new NumberToIbisHexConverter().Convert(blockCount, null, null, System.Globalization.CultureInfo.CreateSpecificCulture("de-DE")).ToString());
         }
 
         protected override void AddPrefix(ref List<char> data) {

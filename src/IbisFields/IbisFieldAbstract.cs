@@ -165,7 +165,7 @@ namespace GALSANIX.Classes.IbisFields
                 // A null instance leaves the shortcode text in Output as typed.
                 if (this.Placeholders[placeholder] != null)
                 {
-                    this.Output = this.Output.Replace(match.Value, (this.Placeholders[placeholder]).ToString());
+                    this.Output = this.Output.Replace(match.Value, this.Placeholders[placeholder].ToString());
                 }
             }
         }

@@ -38,11 +38,11 @@ namespace GALSANIX.Classes.IbisFlowTriggers
             Cancellation.CancelAfter(Seconds * 1_000);
         }
 
-        protected override void Delay(CancellationToken Token)
+        protected override void Delay(CancellationToken token)
         {
             DateTime date = DateTime.Now;
 
-            while (!Token.IsCancellationRequested)
+            while (!token.IsCancellationRequested)
             {
                 // Rises from 0 to 1 over Seconds. For example, 2.5 s into a 5 s trigger gives 0.5.
                 Progress = DateTime.Now.Subtract(date).TotalSeconds / Seconds;

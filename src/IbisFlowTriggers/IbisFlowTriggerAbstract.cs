@@ -77,7 +77,7 @@ namespace GALSANIX.Classes.IbisFlowTriggers
         {
         }
 
-        protected IbisFlowTriggerAbstract(Classes.IbisTemplates.IbisTemplate template) : this()
+        protected IbisFlowTriggerAbstract(IbisTemplate template) : this()
         {
             Template = template;
         }
@@ -153,9 +153,9 @@ namespace GALSANIX.Classes.IbisFlowTriggers
         /// The default wait lasts until the token is cancelled. It polls every 100 ms, so reacting
         /// can take up to 100 ms.
         /// </summary>
-        protected virtual void Delay(CancellationToken Token)
+        protected virtual void Delay(CancellationToken token)
         {
-            while (!Token.IsCancellationRequested)
+            while (!token.IsCancellationRequested)
             {
                 Thread.Sleep(100);
             }
