@@ -121,9 +121,9 @@ namespace GALSANIX.Classes.IbisDataSets
             // The parameter section is "\n." followed by all 18 parameter characters with no
             // separators, for example "AF8" six times.
             output += "\n.";
-            for (int index2 = 0; index2 < this.Parameter.Count; index2++)
+            for (int index = 0; index < this.Parameter.Count; index++)
             {
-                output += this.Parameter[index2].ToString();
+                output += this.Parameter[index].ToString();
             }
 
             output = FillToBlockLength(output, Fields[0]);

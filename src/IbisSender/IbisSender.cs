@@ -1,3 +1,4 @@
+using GALSANIX.Classes.IbisTemplates;
 using GALSANIX.MVVM;
 using System;
 using System.Runtime.CompilerServices;
@@ -13,7 +14,7 @@ namespace GALSANIX.Classes.IbisSender
     {
         private readonly Timer _timer = new Timer();
         private readonly Action _callback;
-        private Classes.IbisTemplates.IbisTemplate _data = new Classes.IbisTemplates.IbisTemplate();
+        private IbisTemplate _data = new IbisTemplate();
 
         public int SendInterval
         {
@@ -56,7 +57,7 @@ namespace GALSANIX.Classes.IbisSender
             }
         }
 
-        public Classes.IbisTemplates.IbisTemplate Data
+        public IbisTemplate Data
         {
             get => _data;
             set
